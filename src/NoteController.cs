@@ -136,3 +136,10 @@ public class NoteController : MonoBehaviour
         buttonLabel.color = activeButtonColor;
     }
 }
+
+public struct numberBtn
+{
+    public GameObject obj;
+    public NumberNoteButton btn;
+    public Text text;
+}

@@ -47,7 +47,7 @@ public class ParseHelper
     {
         applicationId = "YOUR_PARSE_APPLICATION_ID";
         masterKey = "YOUR_PARSE_MASTER_KEY";
-        requestUrl = "http://api.puzzle-backend.example/1";
+        requestUrl = Environment.GetEnvironmentVariable("SUDOKU_SERVER_URL") ?? "http://api.puzzle-backend.example/1";
 
     }
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class Utilities {
 
@@ -11,6 +12,11 @@ public static class Utilities {
         transform.localScale = Vector3.one;
         transform.localPosition = Vector3.zero;
         transform.rotation = Quaternion.identity; 
+    }
+
+    public static void SetText(this Text text, string value)
+    {
+        text.text = value;
     }
 
 }

@@ -1,0 +1,61 @@
+using UnityEngine;
+
+/// <summary>
+/// The languages the game speaks; its buttons on the language panel store the chosen one, reload
+/// the texts and close the panel.
+/// </summary>
+public class LanguageSelector : MonoBehaviour
+{
+    public class Language
+    {
+        public string name;
+        public string cultureCode;
+        public string displayName;
+    }
+
+    public static Language[] languages =
+    {
+        new Language { name = "english", cultureCode = "en-US", displayName = "English" },
+        new Language { name = "arabic", cultureCode = "ar-SA", displayName = "العربية" }
+    };
+
+    public static Language lang
+    {
+        get
+        {
+            string current = PlayerPrefsManager.GetLanguage();
+            foreach (Language language in languages)
+            {
+                if (language.name == current)
+                {
+                    return language;
+                }
+            }
+            return languages[0];
+        }
+    }
+
+    public static bool Contains(string name)
+    {
+        foreach (Language language in languages)
+        {
+            if (language.name == name)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    public static string GetDisplayLanguage()
+    {
+        return lang.displayName;
+    }
+
+    public void selectLanguage(string name)
+    {
+        PlayerPrefsManager.SetLanguage(name);
+        AutoLanguage.instance.reload();
+        PopupController.instance.popOut();
+    }
+}

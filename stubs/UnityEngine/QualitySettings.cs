@@ -1,0 +1,8 @@
+// Stand-in for UnityEngine.QualitySettings.
+namespace UnityEngine
+{
+    public static class QualitySettings
+    {
+        public static int vSyncCount = 1;
+    }
+}

@@ -1,0 +1,21 @@
+// Stand-in for UnityEngine.Random.
+namespace UnityEngine
+{
+    public static class Random
+    {
+        static readonly System.Random random = new System.Random();
+
+        /// <summary>
+        /// Integer range: min inclusive, max exclusive.
+        /// </summary>
+        public static int Range(int min, int max)
+        {
+            return max <= min ? min : random.Next(min, max);
+        }
+
+        public static float Range(float min, float max)
+        {
+            return min + (float)random.NextDouble() * (max - min);
+        }
+    }
+}

@@ -1,0 +1,13 @@
+// Stand-in for UnityEngine.WaitForSeconds: a coroutine resumes once this much game time has passed.
+namespace UnityEngine
+{
+    public sealed class WaitForSeconds
+    {
+        internal float seconds;
+
+        public WaitForSeconds(float seconds)
+        {
+            this.seconds = seconds;
+        }
+    }
+}
