@@ -1,0 +1,68 @@
+// The "Tools" scene: the board generator, the Arabic converter, a test scroll list and widgets.
+using System.Collections;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class ToolsScene
+{
+    public static void Build()
+    {
+        Ui.Add<AutoLanguage>("AutoLanguage", null);
+        Ui.Add<Moves>("Moves", null);
+        Ui.Add<BoardGenerator>("BoardGenerator", null);
+        Ui.Add<ScreenShot>("ScreenShot", null);
+        Ui.Add<FirebaseInit>("FirebaseInit", null);
+        Ui.Add<SoundManager>("SoundManager", null);
+        GameObject canvas = Ui.Canvas();
+        Transform c = canvas.transform;
+
+        Text converted = Ui.Label("Converter", c);
+        Converter converter = converted.gameObject.AddComponent<Converter>();
+        converter.text = converted;
+        converter.arabic = converted.gameObject.AddComponent<ArabicText>();
+        converter.asset = Resources.Load<TextAsset>("Languages/arabic");
+
+        GameObject list = Ui.Make("TestList", c, 0, 0, 375, 400);
+        Scroll scroll = list.AddComponent<Scroll>();
+        scroll.container = Ui.Make("Container", list.transform, 0, 0, 375, 400).transform;
+        scroll.containerRect = (RectTransform)scroll.container;
+        scroll.top = Ui.Make("Top", list.transform).transform;
+        scroll.bot = Ui.Make("Bot", list.transform, 0, -200).transform;
+        scroll.itemSize = new Vector2(375, 60);
+        scroll.deceleration = 5;
+        scroll.column = 1;
+        GameObject item = Ui.Make("item", null);
+        item.AddComponent<ScrollItem>();
+        Ui.Add<Image>("Holder", item.transform);
+        scroll.itemPrefab = Engine.Prefab(item);
+        Text row = Ui.Label("TestRow", null);
+        row.gameObject.AddComponent<TestItem>().text = row;
+        scroll.scrollItem = Engine.Prefab(row.gameObject);
+        list.AddComponent<ScrollTest>();
+
+        SlideAnimator slide = Ui.Add<SlideAnimator>("Slide", c);
+        Ui.Label("Label", slide.transform, "Slide");
+        Ui.Button("SlideOut", c, null, () => slide.toLeft(0.3f));
+        Ui.Button("SlideIn", c, null, () => slide.fromLeft(0.3f));
+        Ui.Toggle("Toggle", c, "Sound");
+        SnapShotCapture snapshot = Ui.Add<SnapShotCapture>("Snapshot", c);
+        snapshot.img = Ui.Add<Image>("Image", c);
+        snapshot.img.gameObject.SetActive(false);
+        snapshot.gameObject.AddComponent<Button>().onClick.AddListener(snapshot.getimg);
+        GameObject bottom = Ui.Make("Bottom", c, 0, -250, 375, 100);
+        bottom.AddComponent<BottomResizer>().board = (RectTransform)Ui.Make("Board", c, 0, 60, 302, 302).transform;
+    }
+}
+
+/// <summary>
+/// The host's test list: hands the scroll a TestAdapter of the numbers 0 to 49.
+/// </summary>
+public class ScrollTest : MonoBehaviour
+{
+    void Start()
+    {
+        var numbers = new ArrayList();
+        for (int i = 0; i < 50; i++) numbers.Add(i);
+        GetComponent<Scroll>().setAdapter(new TestAdapter { list = numbers });
+    }
+}
