@@ -17,6 +17,7 @@ public class menu : MonoBehaviour
     public void openGame()
     {
         // Loads the scene by name, so a scene called "Game" must be in the build.
+        PuzzlePreview.OpenLastGame();
         SceneManager.LoadScene("Game");
     }
 }

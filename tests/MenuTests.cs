@@ -1,0 +1,145 @@
+// Jobs 1-8: the Menu scene.
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class MenuTests
+{
+    const string Row1 = "Canvas/Lists/Easy/Container/item-1/Holder/Row(Clone)/";
+
+    [Fact]
+    public void PuzzleListsShowPreviewsTicksLocksAndSavedProgress()
+    {
+        Play.Fresh();
+        Assert.Equal("Puzzle 1", Play.Text(Row1 + "Left/Title"));
+        string givens = new Game(GameLoader.easy[0]).board.Cast<Cell>().Aggregate("", (s, c) => s + (c.hidden ? " " : c.number.ToString()));
+        Assert.Equal(givens, Play.Text(Row1 + "Left/Board").Replace("\n", ""));
+        Assert.False(Play.Active(Row1 + "Left/Lock"));
+        Assert.True(Play.Active(Row1 + "Right/Lock"));
+
+        PlayerPrefsManager.SetLevel(0, Difficulty.EASY);
+        Play.Restart();
+        Assert.True(Play.Active(Row1 + "Left/Tick"));
+        Assert.False(Play.Active(Row1 + "Right/Lock"));
+
+        Play.Do("tap Canvas/Tabs/Hard", "wait 0.5");
+        Assert.Equal(2, SwipeController.GetLastTab());
+        Play.Restart();
+        Assert.Equal(-750f, ((RectTransform)Host.Find("Canvas/Lists").transform).anchoredPosition.x);
+    }
+
+    [Fact]
+    public void TappedPuzzleOpensItsBoardAndLockedOneStays()
+    {
+        Play.Fresh();
+        Play.Do("tap " + Row1 + "Right", "wait 1");
+        Assert.Equal("Menu", Play.Scene);
+        Play.Do("tap " + Row1 + "Left", "wait 1.5");
+        Assert.Equal("Game", Play.Scene);
+        Assert.Equal("Level 1", Play.Text("Canvas/Top/Level"));
+        Assert.Equal(GameLoader.easy[0].Replace("+", ""), string.Concat(BoardController.game.board.Cast<Cell>().Select(c => c.number)));
+    }
+
+    [Fact]
+    public void PlayOpensTheNextPuzzleOfTheLastDifficulty()
+    {
+        Play.Fresh();
+        PlayerPrefsManager.SetLevel(3, Difficulty.HARD);
+        PuzzlePreview.SetLastDifficulty((int)Difficulty.HARD);
+        Play.Do("tap Canvas/Play", "wait 1");
+        Assert.Equal("Game", Play.Scene);
+        Assert.Equal(Difficulty.HARD, BoardController.game.difficulty);
+        Assert.Equal("Level 5", Play.Text("Canvas/Top/Level"));
+        Assert.Equal(2, SwipeController.GetLastTab());
+    }
+
+    [Fact]
+    public void DailyDaysComeFromTheServerAndOpenTheirPuzzle()
+    {
+        Play.Fresh();
+        const string day = "Canvas/Lists/Daily/Container/Holder/Month(Clone)[0]/Day(Clone)[0]/";
+        Assert.Equal(System.DateTime.Now.Day + "\n" + System.DateTime.Now.ToString("ddd", new System.Globalization.CultureInfo("en-US")).ToUpper(), Play.Text(day + "Date"));
+        Assert.Equal(GameServer.Server.DaysShown, Host.Find("Canvas/Lists/Daily").GetComponentsInChildren<DailyPreview>().Length);
+        Play.Do("tap " + day + "Play", "wait 1");
+        Assert.Equal("Game", Play.Scene);
+        Assert.Equal(Difficulty.DAILY, BoardController.game.difficulty);
+        Assert.Equal((System.DateTime.Today - new System.DateTime(2018, 8, 16)).Days, BoardController.levelToOpen);
+    }
+
+    [Fact]
+    public void SettingsAreStoredAndShownAgainOnTheNextStart()
+    {
+        Play.Fresh();
+        Image tab = Host.Find("Canvas/Tabs/Easy").GetComponent<Image>();
+        Play.Do("tap Canvas/SettingsButton", "tap Canvas/Settings/Panel/Sound", "tap Canvas/Settings/Panel/Night", "tap Canvas/Settings/Panel/Timer");
+        Assert.Equal(0f, AudioListener.volume);
+        Assert.Equal(0f, tab.color.r);
+        Play.Do("tap Canvas/Settings/Panel/Contact", "tap Canvas/Settings/Panel/Rate", "tap Canvas/Settings/Panel/Close", "wait 0.5");
+        Assert.Contains("OpenURL: mailto:support@studio.example?subject=Sudoku%20Pro&body=%0A%0A%0A%0A" + PlayerPrefsManager.GetUserName(), Play.Log);
+        Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=APP_PACKAGE_ID", Play.Log);
+
+        AudioListener.volume = 1;
+        Play.Restart();
+        Assert.Equal(0f, AudioListener.volume);
+        Assert.True(Play.Active("Canvas/Settings/Panel/Sound/Off"));
+        Assert.True(Play.Active("Canvas/Settings/Panel/Night/On"));
+        Assert.True(Play.Active("Canvas/Settings/Panel/Timer/Off"));
+        Assert.Equal(0f, Host.Find("Canvas/Tabs/Easy").GetComponent<Image>().color.r);
+    }
+
+    [Fact]
+    public void ArabicTurnsLabelsNumbersAndDaysAndStays()
+    {
+        Play.Fresh();
+        Play.Do("tap Canvas/SettingsButton", "tap Canvas/Settings/Panel/Language", "wait 0.3", "tap Canvas/Popup/Holder/LanguagePanel/Arabic", "wait 0.5");
+        Assert.Equal("سهل", Play.Text("Canvas/Tabs/Easy"));
+        Assert.Equal("العربية", Play.Text("Canvas/Settings/Panel/Language/Value"));
+        Assert.Equal("١ لغز", Play.Text(Row1 + "Left/Title"));
+        string date = Play.Text("Canvas/Lists/Daily/Container/Holder/Month(Clone)[0]/Day(Clone)[0]/Date");
+        System.DateTime now = System.DateTime.Now;
+        string arabicDay = string.Concat(now.Day.ToString().Select(d => "٠١٢٣٤٥٦٧٨٩"[d - '0']));
+        Assert.Equal(arabicDay + "\n" + AutoLanguage.arabicDays[((int)now.DayOfWeek + 1) % 7], date);
+        System.DateTime oldest = now.AddDays(1 - GameServer.Server.DaysShown);
+        if (oldest.Month != now.Month)
+        {
+            Assert.Equal(AutoLanguage.arabicMonths[oldest.Month], Play.Text("Canvas/Lists/Daily/Container/Holder/MonthName(Clone)"));
+        }
+
+        Play.Restart();
+        Assert.Equal("سهل", Play.Text("Canvas/Tabs/Easy"));
+        Assert.Equal(-1f, Host.Find("Canvas/Lists").transform.localScale.x);
+        Play.Do("tap Canvas/SettingsButton", "tap Canvas/Settings/Panel/Language", "wait 0.3", "tap Canvas/Popup/Holder/LanguagePanel/English", "wait 0.5");
+        Assert.Equal("Easy", Play.Text("Canvas/Tabs/Easy"));
+        Assert.Equal("Puzzle 1", Play.Text(Row1 + "Left/Title"));
+    }
+
+    [Fact]
+    public void ResetClearsProgressAndSettings()
+    {
+        Play.Fresh();
+        PlayerPrefsManager.SetLevel(4, Difficulty.NORMAL);
+        PlayerPrefsManager.SetHint(0);
+        PlayerPrefsManager.SetNightMode(true);
+        Play.Do("tap Canvas/SettingsButton", "tap Canvas/Settings/Panel/Reset");
+        Assert.Equal(-1, PlayerPrefsManager.GetLevel(Difficulty.NORMAL));
+        Assert.Equal(3, PlayerPrefsManager.GetHint());
+        Assert.False(PlayerPrefsManager.GetNightMode());
+    }
+
+    [Fact]
+    public void FirstStartRegistersAndTheNextLogsTheSamePlayerIn()
+    {
+        Play.Fresh();
+        string id = PlayerPrefsManager.GetUserID();
+        Assert.Equal(id, (string)Play.Server.users[PlayerPrefsManager.GetUserName()]["objectId"]);
+        Assert.False(PlayerPrefsManager.IsItFirst());
+        int users = Play.Server.users.Count;
+        int installations = Play.Server.installations.Count;
+        Play.Restart();
+        Assert.Equal(users, Play.Server.users.Count);
+        Assert.Equal(id, PlayerPrefsManager.GetUserID());
+        Assert.False(string.IsNullOrEmpty(ParseHelper.SessionID));
+        Assert.Equal(installations + 1, Play.Server.installations.Count);
+    }
+}
