@@ -76,7 +76,9 @@ public static class Ui
 
     public static void Hole(Transform canvas)
     {
-        Add<HoleController>("Hole", canvas).gameObject.AddComponent<Image>();
+        GameObject hole = Make("Hole", canvas, 0, 0, 3000, 3000);
+        hole.AddComponent<HoleController>();
+        hole.AddComponent<Image>();
     }
 
     public static ToggleButton Toggle(string name, Transform parent, string key)
@@ -85,6 +87,7 @@ public static class Ui
         Label(toggle.transform, "Label", key);
         toggle.onObject = Label("On", toggle.transform, "ON").gameObject;
         toggle.offObject = Label("Off", toggle.transform, "OFF").gameObject;
+        toggle.onObject.SetActive(false);
         toggle.button = (RectTransform)Make("Knob", toggle.transform).transform;
         toggle.fill = Add<Image>("Fill", toggle.transform);
         Button button = toggle.gameObject.AddComponent<Button>();

@@ -79,11 +79,19 @@ public class GameTests
         Play.Fresh();
         Play.OpenGame(Difficulty.EASY, 0);
         int row = Enumerable.Range(0, 9).OrderBy(r => Enumerable.Range(0, 9).Count(c => Play.Cell(r, c).hidden)).First(r => Enumerable.Range(0, 9).Any(c => Play.Cell(r, c).hidden));
-        foreach (Cell cell in Enumerable.Range(0, 9).Select(c => Play.Cell(row, c)).Where(c => c.hidden)) Play.Enter(cell, cell.number);
-        Play.Do("wait 0.05");
-        Image given = Script(Enumerable.Range(0, 9).Select(c => Play.Cell(row, c)).First(c => c.found)).selected;
-        Play.Do("wait 1");
-        Assert.Equal(ColorManager.Color(239, 245, 255), given.color);
+        Cell[] cells = Enumerable.Range(0, 9).Select(c => Play.Cell(row, c)).ToArray();
+        foreach (Cell cell in cells.Where(c => c.hidden)) Play.Enter(cell, cell.number);
+        Image farthest = Script(cells.OrderBy(c => -System.Math.Abs(c.Y - BoardController.selected.cell.Y)).First()).selected;
+        Color highlight = ColorManager.Color(239, 245, 255);
+        Color mark = ColorManager.Color(207, 223, 250);
+        bool blinked = false;
+        for (int frame = 0; frame < 60; frame++)
+        {
+            Engine.Step();
+            blinked |= farthest.color.b > mark.b && farthest.color.b < highlight.b;
+        }
+        Assert.True(blinked);
+        Assert.Equal(highlight, farthest.color);
     }
 
     [Fact]
@@ -136,7 +144,11 @@ public class GameTests
         Play.Do("tap " + Play.CellPath(next.X, next.Y), "tap Canvas/Tools/Hint", "wait 0.3");
         Assert.False(next.found);
         Assert.Contains("popup: NoHint", Host.Screen());
+        Assert.Equal(Vector3.one, Host.Find("Canvas/Popup/Holder").transform.localScale);
+        Assert.Equal(0.5f, Host.Find("Canvas/Popup/Fade").GetComponent<Image>().color.a);
         Play.Do("tap Canvas/Popup/Holder/NoHint/Watch", "wait 0.5");
+        Assert.Equal(Vector3.zero, Host.Find("Canvas/Popup/Holder").transform.localScale);
+        Assert.Equal(0f, Host.Find("Canvas/Popup/Fade").GetComponent<Image>().color.a);
         Assert.Equal("1", Play.Text("Canvas/Tools/Hint/Count"));
         Assert.DoesNotContain("popup: NoHint", Host.Screen());
 
@@ -161,6 +173,7 @@ public class GameTests
         Assert.Equal(0, PlayerPrefsManager.GetLevel(Difficulty.EASY));
         Assert.Equal(results + 1, Play.Server.gameResults.Count);
         Assert.Equal(time, (int)Play.Server.gameResults.Last()["time"]);
+        Assert.Contains("Analytics event Level_Start Difficulty=EASY Level=1", Play.Log);
         Assert.Contains("Analytics event Level_Complete Difficulty=EASY Level=0 time=" + time, Play.Log);
 
         Play.Do("tap Canvas/Popup/Holder/GameEnd/Next", "wait 1.5");

@@ -12,6 +12,7 @@ public class MenuTests
     public void PuzzleListsShowPreviewsTicksLocksAndSavedProgress()
     {
         Play.Fresh();
+        Assert.Contains("Analytics event Screen Scene=Menu", Play.Log);
         Assert.Equal("Puzzle 1", Play.Text(Row1 + "Left/Title"));
         string givens = new Game(GameLoader.easy[0]).board.Cast<Cell>().Aggregate("", (s, c) => s + (c.hidden ? " " : c.number.ToString()));
         Assert.Equal(givens, Play.Text(Row1 + "Left/Board").Replace("\n", ""));
@@ -35,8 +36,12 @@ public class MenuTests
         Play.Fresh();
         Play.Do("tap " + Row1 + "Right", "wait 1");
         Assert.Equal("Menu", Play.Scene);
-        Play.Do("tap " + Row1 + "Left", "wait 1.5");
+        Play.Do("tap " + Row1 + "Left", "wait 0.75");
+        Assert.Equal(Vector2.zero, ((RectTransform)Host.Find("Canvas/Hole").transform).sizeDelta);
+        Play.Do("wait 0.75");
         Assert.Equal("Game", Play.Scene);
+        Play.Do("wait 0.7");
+        Assert.Equal(Vector2.one * 3000, ((RectTransform)Host.Find("Canvas/Hole").transform).sizeDelta);
         Assert.Equal("Level 1", Play.Text("Canvas/Top/Level"));
         Assert.Equal(GameLoader.easy[0].Replace("+", ""), string.Concat(BoardController.game.board.Cast<Cell>().Select(c => c.number)));
     }
@@ -105,6 +110,11 @@ public class MenuTests
         {
             Assert.Equal(AutoLanguage.arabicMonths[oldest.Month], Play.Text("Canvas/Lists/Daily/Container/Holder/MonthName(Clone)"));
         }
+
+        Play.OpenGame(Difficulty.EASY, 0);
+        Assert.Equal("١ المستوى", Play.Text("Canvas/Top/Level"));
+        Assert.Equal("٠/٣ الأخطاء", Play.Text("Canvas/Top/Mistakes"));
+        Assert.Equal("٣", Play.Text("Canvas/Tools/Hint/Count"));
 
         Play.Restart();
         Assert.Equal("سهل", Play.Text("Canvas/Tabs/Easy"));
