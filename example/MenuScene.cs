@@ -55,27 +55,10 @@ public static class MenuScene
     /// </summary>
     static Scroll List(string name, Transform lists, int page)
     {
-        GameObject listPage = Ui.Make(name, lists, page * 375, 0, 375, 560);
-        Scroll scroll = listPage.AddComponent<Scroll>();
-        GameObject container = Ui.Make("Container", listPage.transform, 0, 0, 375, 560);
-        scroll.container = container.transform;
-        scroll.containerRect = (RectTransform)container.transform;
-        scroll.top = Ui.Make("Top", listPage.transform).transform;
-        scroll.bot = Ui.Make("Bot", listPage.transform, 0, -280).transform;
-        scroll.itemSize = new Vector2(375, 100);
-        scroll.deceleration = 5;
-        scroll.column = 2;
-
-        GameObject item = Ui.Make("item", null);
-        item.AddComponent<ScrollItem>();
-        Ui.Add<Image>("Holder", item.transform);
-        scroll.itemPrefab = Engine.Prefab(item);
-
         GameObject row = Ui.Make("Row", null);
         Preview("Left", row.transform, -90);
         Preview("Right", row.transform, 90);
-        scroll.scrollItem = Engine.Prefab(row);
-        return scroll;
+        return Ui.Scroll(name, lists, page * 375, 560, 100, 2, row);
     }
 
     static void Preview(string name, Transform row, float x)

@@ -22,23 +22,9 @@ public static class ToolsScene
         converter.arabic = converted.gameObject.AddComponent<ArabicText>();
         converter.asset = Resources.Load<TextAsset>("Languages/arabic");
 
-        GameObject list = Ui.Make("TestList", c, 0, 0, 375, 400);
-        Scroll scroll = list.AddComponent<Scroll>();
-        scroll.container = Ui.Make("Container", list.transform, 0, 0, 375, 400).transform;
-        scroll.containerRect = (RectTransform)scroll.container;
-        scroll.top = Ui.Make("Top", list.transform).transform;
-        scroll.bot = Ui.Make("Bot", list.transform, 0, -200).transform;
-        scroll.itemSize = new Vector2(375, 60);
-        scroll.deceleration = 5;
-        scroll.column = 1;
-        GameObject item = Ui.Make("item", null);
-        item.AddComponent<ScrollItem>();
-        Ui.Add<Image>("Holder", item.transform);
-        scroll.itemPrefab = Engine.Prefab(item);
         Text row = Ui.Label("TestRow", null);
         row.gameObject.AddComponent<TestItem>().text = row;
-        scroll.scrollItem = Engine.Prefab(row.gameObject);
-        list.AddComponent<ScrollTest>();
+        Ui.Scroll("TestList", c, 0, 400, 60, 1, row.gameObject).gameObject.AddComponent<ScrollTest>();
 
         SlideAnimator slide = Ui.Add<SlideAnimator>("Slide", c);
         Ui.Label("Label", slide.transform, "Slide");

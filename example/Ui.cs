@@ -46,6 +46,28 @@ public static class Ui
         return button;
     }
 
+    /// <summary>
+    /// A page holding a Scroll of recycled items, each showing a copy of the row prefab.
+    /// </summary>
+    public static Scroll Scroll(string name, Transform parent, float x, float height, float itemHeight, int column, GameObject row)
+    {
+        GameObject page = Make(name, parent, x, 0, 375, height);
+        Scroll scroll = page.AddComponent<Scroll>();
+        scroll.container = Make("Container", page.transform, 0, 0, 375, height).transform;
+        scroll.containerRect = (RectTransform)scroll.container;
+        scroll.top = Make("Top", page.transform).transform;
+        scroll.bot = Make("Bot", page.transform, 0, -height / 2).transform;
+        scroll.itemSize = new Vector2(375, itemHeight);
+        scroll.deceleration = 5;
+        scroll.column = column;
+        GameObject item = Make("item", null);
+        item.AddComponent<ScrollItem>();
+        Add<Image>("Holder", item.transform);
+        scroll.itemPrefab = Engine.Prefab(item);
+        scroll.scrollItem = Engine.Prefab(row);
+        return scroll;
+    }
+
     public static GameObject Canvas()
     {
         GameObject canvas = Make("Canvas", null, Screen.width / 2f, Screen.height / 2f, 375, 667);
