@@ -12,7 +12,7 @@ public class ColorLerp
     public Color end;
     public float animTime;
     public float delay;
-    public Ease ease = linear;
+    public Ease ease = Move.linear;
     public NoParam callBack;
 
     public ColorLerp(Graphic graphic)
@@ -42,10 +42,5 @@ public class ColorLerp
         {
             callBack();
         }
-    }
-
-    static float linear(float par)
-    {
-        return par;
     }
 }

@@ -69,7 +69,7 @@ public class Move
         return Moves.instance.startMove(this);
     }
 
-    static float linear(float par)
+    internal static float linear(float par)
     {
         return par;
     }
