@@ -402,7 +402,7 @@ public class BoardController : MonoBehaviour {
         if (selected.cell.found) return;
         if (selected.cell.hidden)
         {
-            selected.displayValue = LocalizedNumbers.ToLocalString(selected.cell.number);
+            selected.displayValue = " ";
             selected.numberText.text = string.Empty;
         }
        

@@ -289,7 +289,7 @@ public class CellScript : MonoBehaviour {
         hidden = false;
         resetNotes();
         updateNote();
-        BoardController.instance.triggerCellFound(cell);
+        if (n == cell.number) BoardController.instance.triggerCellFound(cell);
         if (BoardController.instance.onSelectedCellChanged != null)
         {
             BoardController.instance.onSelectedCellChanged();

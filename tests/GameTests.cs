@@ -61,6 +61,9 @@ public class GameTests
         Assert.True(cell.found);
         Assert.False(Script(peer).notes[cell.number - 1]);
         Assert.Equal("Mistakes 0/3", Play.Text("Canvas/Top/Mistakes"));
+        Cell first = Play.Hidden();
+        Cell notePeer = BoardController.game.board.Cast<Cell>().First(c => c.hidden && c != first && c.X == first.X);
+        Script(notePeer).toggleNote(first.number);
 
         for (int i = 1; i <= 3; i++)
         {
@@ -69,6 +72,7 @@ public class GameTests
             Assert.False(wrong.found);
             Assert.Equal("Mistakes " + i + "/3", Play.Text("Canvas/Top/Mistakes"));
         }
+        Assert.True(Script(notePeer).notes[first.number - 1]);
         Play.Do("wait 0.3");
         Assert.Contains("popup: GameOver", Host.Screen());
     }
@@ -122,6 +126,9 @@ public class GameTests
         Assert.Equal(Play.Wrong(cell).ToString(), Play.Text(number));
         Play.Do("tap Canvas/Tools/Erase");
         Assert.Equal("", Play.Text(number));
+        Play.Do("tap " + Play.CellPath(cell.X, cell.Y));
+        Cell same = BoardController.game.board.Cast<Cell>().First(c => !c.hidden && c.number == cell.number);
+        Assert.NotEqual(ColorManager.Color(207, 223, 250), Script(same).selected.color);
 
         Cell other = Play.Hidden(1);
         Play.Enter(other, Play.Wrong(other));
