@@ -29,13 +29,15 @@ public static class ToolsScene
         SlideAnimator slide = Ui.Add<SlideAnimator>("Slide", c);
         Ui.Label("Label", slide.transform, "Slide");
         Ui.Button("SlideOut", c, null, () => slide.toLeft(0.3f));
-        Ui.Button("SlideIn", c, null, () => slide.fromLeft(0.3f));
+        Ui.Button("SlideIn", c, null, () => slide.toRight(0.3f));
         Ui.Toggle("Toggle", c, "Sound");
         SnapShotCapture snapshot = Ui.Add<SnapShotCapture>("Snapshot", c);
         snapshot.img = Ui.Add<Image>("Image", c);
         snapshot.img.gameObject.SetActive(false);
         snapshot.gameObject.AddComponent<Button>().onClick.AddListener(snapshot.getimg);
-        GameObject bottom = Ui.Make("Bottom", c, 0, -250, 375, 100);
+        // Bottom stretches over the canvas: its parent stands at the canvas's top-right corner, where
+        // its upper anchor would be.
+        GameObject bottom = Ui.Make("Bottom", Ui.Make("Corner", c, 187.5f, 333.5f).transform, -187.5f, -333.5f, 375, 667);
         bottom.AddComponent<BottomResizer>().board = (RectTransform)Ui.Make("Board", c, 0, 60, 302, 302).transform;
     }
 }

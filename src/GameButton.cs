@@ -15,6 +15,7 @@ public class GameButton : MonoBehaviour {
 
     public void openGame()
     {
+        setStartPosition();
         openAnim();
     }
 
