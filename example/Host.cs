@@ -139,6 +139,9 @@ public static class Host
     static void Texts(Transform t, string path, StringBuilder s)
     {
         if (!t.gameObject.activeInHierarchy) return;
+        // A list row is masked by its page, as in the scene, once its middle lies outside it.
+        RectTransform page = t.GetComponent<ScrollItem>() != null ? (RectTransform)t.parent.parent : null;
+        if (page != null && Mathf.Abs(t.Find("Holder").position.y - page.position.y) > page.sizeDelta.y * page.lossyScale.y / 2) return;
         Text text = t.GetComponent<Text>();
         if (text != null && text.text.Trim() != string.Empty) s.AppendLine(path + ": " + text.text.Replace("\n", " | "));
         var seen = new Dictionary<string, int>();

@@ -55,7 +55,8 @@ public static class Ui
         Scroll scroll = page.AddComponent<Scroll>();
         scroll.container = Make("Container", page.transform, 0, 0, 375, height).transform;
         scroll.containerRect = (RectTransform)scroll.container;
-        scroll.top = Make("Top", page.transform).transform;
+        // Top is anchored at the page's top edge, as in the scene: its parent stands there.
+        scroll.top = Make("Top", Make("TopEdge", page.transform, 0, height / 2).transform).transform;
         scroll.bot = Make("Bot", page.transform, 0, -height / 2).transform;
         scroll.itemSize = new Vector2(375, itemHeight);
         scroll.deceleration = 5;

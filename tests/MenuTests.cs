@@ -100,7 +100,10 @@ public class MenuTests
         Play.Do("tap Canvas/SettingsButton", "tap Canvas/Settings/Panel/Language", "wait 0.3", "tap Canvas/Popup/Holder/LanguagePanel/Arabic", "wait 0.5");
         Assert.Equal("سهل", Play.Text("Canvas/Tabs/Easy"));
         Assert.Equal("العربية", Play.Text("Canvas/Settings/Panel/Language/Value"));
-        Assert.Equal("١ لغز", Play.Text(Row1 + "Left/Title"));
+        string screen = Host.Screen();
+        Assert.Contains(Row1 + "Left/Title: ١ لغز", screen);
+        Assert.Contains("Canvas/Lists/Expert/Container/item-3/Holder/Row(Clone)/Right/Title: ٦ لغز", screen);
+        Assert.DoesNotContain("Puzzle", screen);
         string date = Play.Text("Canvas/Lists/Daily/Container/Holder/Month(Clone)[0]/Day(Clone)[0]/Date");
         System.DateTime now = System.DateTime.Now;
         string arabicDay = string.Concat(now.Day.ToString().Select(d => "٠١٢٣٤٥٦٧٨٩"[d - '0']));
@@ -122,6 +125,7 @@ public class MenuTests
         Play.Do("tap Canvas/SettingsButton", "tap Canvas/Settings/Panel/Language", "wait 0.3", "tap Canvas/Popup/Holder/LanguagePanel/English", "wait 0.5");
         Assert.Equal("Easy", Play.Text("Canvas/Tabs/Easy"));
         Assert.Equal("Puzzle 1", Play.Text(Row1 + "Left/Title"));
+        Assert.DoesNotContain("لغز", Host.Screen());
     }
 
     [Fact]

@@ -32,7 +32,7 @@ public class ToolsTests
     public void ScrollTestListShowsItsNumbers()
     {
         Play.Fresh("Tools");
-        Assert.Equal("0", Play.Text("Canvas/TestList/Container/item-0/Holder/TestRow(Clone)"));
+        Assert.Equal("1", Play.Text("Canvas/TestList/Container/item-1/Holder/TestRow(Clone)"));
         Assert.Equal("2", Play.Text("Canvas/TestList/Container/item-2/Holder/TestRow(Clone)"));
     }
 
