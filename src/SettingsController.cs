@@ -69,10 +69,10 @@ public class SettingsController : MonoBehaviour
         body += Application.systemLanguage + "\n";
         body += "v" + Application.version + "\n";
 
-        body += "Easy Level " + PlayerPrefsManager.GetLevel(Difficulty.VERY_EASY) + "\n";
-        body += "Medium Level " + PlayerPrefsManager.GetLevel(Difficulty.EASY) + "\n";
-        body += "Hard Level " + PlayerPrefsManager.GetLevel(Difficulty.NORMAL) + "\n";
-        body += "Expert Level " + PlayerPrefsManager.GetLevel(Difficulty.HARD) + "\n";
+        body += "Easy Level " + PlayerPrefsManager.GetLevel(Difficulty.EASY) + "\n";
+        body += "Medium Level " + PlayerPrefsManager.GetLevel(Difficulty.NORMAL) + "\n";
+        body += "Hard Level " + PlayerPrefsManager.GetLevel(Difficulty.HARD) + "\n";
+        body += "Expert Level " + PlayerPrefsManager.GetLevel(Difficulty.VERY_HARD) + "\n";
 
 
         // The body is escaped only once it is complete, so the newlines are encoded along with the
@@ -133,6 +133,7 @@ public class SettingsController : MonoBehaviour
     public void toggleTimer()
     {
         PlayerPrefsManager.SetTimer(timerToggle.value);
+        if (Timer.instance != null) Timer.instance.timeText.gameObject.SetActive(timerToggle.value);
     }
     public void toggleNightMode()
     {

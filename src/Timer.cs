@@ -114,6 +114,7 @@ public class Timer : MonoBehaviour
             time = 0.0f;
         }
         running = true;
+        timeText.gameObject.SetActive(PlayerPrefsManager.GetTimer());
     }
 
     void handleEndGame(Game g)

@@ -76,12 +76,15 @@ public class MenuTests
     public void SettingsAreStoredAndShownAgainOnTheNextStart()
     {
         Play.Fresh();
+        PlayerPrefsManager.SetLevel(1, Difficulty.EASY);
         Image tab = Host.Find("Canvas/Tabs/Easy").GetComponent<Image>();
+        Color dayTab = Host.Find("Canvas/Tabs/Medium").GetComponent<Text>().color;
         Play.Do("tap Canvas/SettingsButton", "tap Canvas/Settings/Panel/Sound", "tap Canvas/Settings/Panel/Night", "tap Canvas/Settings/Panel/Timer");
         Assert.Equal(0f, AudioListener.volume);
         Assert.Equal(0f, tab.color.r);
         Play.Do("tap Canvas/Settings/Panel/Contact", "tap Canvas/Settings/Panel/Rate", "tap Canvas/Settings/Panel/Close", "wait 0.5");
         Assert.Contains("OpenURL: mailto:support@studio.example?subject=Sudoku%20Pro&body=%0A%0A%0A%0A" + PlayerPrefsManager.GetUserName(), Play.Log);
+        Assert.Contains("Easy%20Level%201%0AMedium%20Level%20-1%0AHard%20Level%20-1%0AExpert%20Level%20-1", Play.Log);
         Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=APP_PACKAGE_ID", Play.Log);
 
         AudioListener.volume = 1;
@@ -91,6 +94,22 @@ public class MenuTests
         Assert.True(Play.Active("Canvas/Settings/Panel/Night/On"));
         Assert.True(Play.Active("Canvas/Settings/Panel/Timer/Off"));
         Assert.Equal(0f, Host.Find("Canvas/Tabs/Easy").GetComponent<Image>().color.r);
+        Assert.Equal(Inverted(dayTab), Host.Find("Canvas/Tabs/Medium").GetComponent<Text>().color);
+        Assert.Equal(Inverted(Color.white), Host.Find(Row1 + "Left/Title").GetComponent<Text>().color);
+
+        Play.OpenGame(Difficulty.EASY, 2);
+        Assert.False(Play.Active("Canvas/Top/Time"));
+        Text number = Host.Find("Canvas/Numbers/Number(Clone)[0]/Num").GetComponent<Text>();
+        Color dayNumber = Host.Find("Canvas/Numbers").GetComponent<ButtonSpawner>().buttonTemp.transform.Find("Num").GetComponent<Text>().color;
+        Assert.Equal(Inverted(dayNumber), number.color);
+        Play.Do("tap Canvas/Top/SettingsButton", "tap Canvas/Settings/Panel/Timer", "tap Canvas/Settings/Panel/Night");
+        Assert.True(Play.Active("Canvas/Top/Time"));
+        Assert.Equal(dayNumber, number.color);
+    }
+
+    static Color Inverted(Color c)
+    {
+        return new Color(1 - c.r, 1 - c.g, 1 - c.b, c.a);
     }
 
     [Fact]
