@@ -140,8 +140,9 @@ public static class Host
     {
         if (!t.gameObject.activeInHierarchy) return;
         // A list row is masked by its page, as in the scene, once its middle lies outside it.
-        RectTransform page = t.GetComponent<ScrollItem>() != null ? (RectTransform)t.parent.parent : null;
-        if (page != null && Mathf.Abs(t.Find("Holder").position.y - page.position.y) > page.sizeDelta.y * page.lossyScale.y / 2) return;
+        ScrollItem row = t.GetComponent<ScrollItem>();
+        RectTransform page = row != null ? (RectTransform)t.parent.parent : null;
+        if (page != null && Mathf.Abs(row.holder.position.y - page.position.y) > page.sizeDelta.y * page.lossyScale.y / 2) return;
         Text text = t.GetComponent<Text>();
         if (text != null && text.text.Trim() != string.Empty) s.AppendLine(path + ": " + text.text.Replace("\n", " | "));
         var seen = new Dictionary<string, int>();
