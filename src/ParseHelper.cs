@@ -10,7 +10,7 @@ public class ParseHelper
     public static string SessionID;
     public static TimeFinished timeFinished;
     public string applicationId;
-    public string masterKey;
+    public string clientKey;
     public string devUrl;
     public string prodUrl;
     public string requestUrl;
@@ -46,8 +46,8 @@ public class ParseHelper
     public void Initialize()
     {
         applicationId = "YOUR_PARSE_APPLICATION_ID";
-        masterKey = "YOUR_PARSE_MASTER_KEY";
-        requestUrl = Environment.GetEnvironmentVariable("SUDOKU_SERVER_URL") ?? "http://api.puzzle-backend.example/1";
+        clientKey = "YOUR_PARSE_CLIENT_KEY";
+        requestUrl = Environment.GetEnvironmentVariable("SUDOKU_SERVER_URL") ?? "https://api.puzzle-backend.example/1";
 
     }
 
@@ -87,7 +87,7 @@ public class ParseHelper
     public BestHTTP.HTTPRequest GenerateRequest(string Url, OnRequestFinishedDelegate myDelegate)
     {
         var request = new BestHTTP.HTTPRequest(new Uri(Url), myDelegate);
-        request.SetHeader("X-Parse-Master-Key", masterKey);
+        request.SetHeader("X-Parse-Client-Key", clientKey);
         request.SetHeader("X-Parse-Application-Id", applicationId);
         request.SetHeader("X-Parse-Installation-Id", SystemInfo.deviceUniqueIdentifier);
         request.SetHeader("X-Parse-Revocable-Session", "1");
@@ -108,11 +108,14 @@ public class ParseHelper
 
     public void Login()
     {
-        string Url = string.Format("{0}{1}?{2}&{3}", requestUrl, ParseUrls.LOGIN,
-                                        "username=" + PlayerPrefsManager.GetUserName(),
-                                        "password=" + PlayerPrefsManager.GetPassword());
+        string Url = requestUrl + ParseUrls.LOGIN;
         HTTPRequest request = GenerateRequest(Url, onLoginRequestFinished);
-        request.MethodType = BestHTTP.HTTPMethods.Get;
+        request.MethodType = BestHTTP.HTTPMethods.Post;
+        string json = @"{
+            ""username"":""" + PlayerPrefsManager.GetUserName() + @""",
+            ""password"":""" + PlayerPrefsManager.GetPassword() + @"""
+        }";
+        request.RawData = System.Text.Encoding.UTF8.GetBytes(json);
         request.Send();
     }
 
@@ -122,7 +125,7 @@ public class ParseHelper
         if (data.Keys.Contains("code") && (int)data["code"] == 101)
         {
             Register();
-        }else
+        }else if (data.Keys.Contains("sessionToken"))
         {
             SessionID = data["sessionToken"].ToString();
             PlayerPrefsManager.SetUserID( data["objectId"].ToString() );
@@ -161,7 +164,7 @@ public class ParseHelper
             SessionID = data["sessionToken"].ToString();
             PlayerPrefsManager.SetUserID( data["objectId"].ToString() );
         }
-        else
+        else if (data.Keys.Contains("code") && (int)data["code"] == 202)
         {
             Debug.Log("try again");
             PlayerPrefsManager.GenerateNewName();

@@ -169,10 +169,21 @@ public class MenuTests
         Assert.False(PlayerPrefsManager.IsItFirst());
         int users = Play.Server.users.Count;
         int installations = Play.Server.installations.Count;
+        ParseHelper.SessionID = null;
         Play.Restart();
         Assert.Equal(users, Play.Server.users.Count);
         Assert.Equal(id, PlayerPrefsManager.GetUserID());
         Assert.False(string.IsNullOrEmpty(ParseHelper.SessionID));
         Assert.Equal(installations + 1, Play.Server.installations.Count);
+        Assert.Null(Play.Server.lastHeaders["X-Parse-Master-Key"]);
+
+        // A server that answers another error is not asked again and again, nor read as a session.
+        PlayerPrefs.DeleteAll();
+        Play.Restart("Menu", Play.ServerUrl + "/missing");
+        Assert.DoesNotContain("try again", Play.Log);
+        Assert.True(PlayerPrefsManager.IsItFirst());
+        PlayerPrefsManager.Registered();
+        Play.Restart("Menu", Play.ServerUrl + "/missing");
+        Assert.DoesNotContain("onLoginRequestFinished", Play.Log);
     }
 }

@@ -47,10 +47,10 @@ public static class Play
     /// <summary>
     /// The app started again with its saved progress.
     /// </summary>
-    public static void Restart(string scene = "Menu")
+    public static void Restart(string scene = "Menu", string serverUrl = null)
     {
         Engine.Reset();
-        Environment.SetEnvironmentVariable("SUDOKU_SERVER_URL", ServerUrl);
+        Environment.SetEnvironmentVariable("SUDOKU_SERVER_URL", serverUrl ?? ServerUrl);
         BoardController.levelToOpen = -1;
         MenuController.fromGame = false;
         log = new StringWriter();

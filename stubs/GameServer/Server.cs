@@ -23,6 +23,8 @@ namespace GameServer
         public readonly List<JsonObject> gameResults = new List<JsonObject>();
         /// <summary>Best time in seconds by day (yyyy-MM-dd) and user id.</summary>
         public readonly Dictionary<string, Dictionary<string, int>> dailyScores = new Dictionary<string, Dictionary<string, int>>();
+        /// <summary>The headers of the last request.</summary>
+        public System.Collections.Specialized.NameValueCollection lastHeaders;
 
         public Server(int port)
         {
@@ -64,9 +66,10 @@ namespace GameServer
             int status = 200;
             lock (gate)
             {
+                lastHeaders = context.Request.Headers;
                 try
                 {
-                    reply = Route(context.Request.HttpMethod, context.Request.Url.AbsolutePath, context.Request.QueryString, body, ref status);
+                    reply = Route(context.Request.HttpMethod, context.Request.Url.AbsolutePath, body, ref status);
                 }
                 catch (Exception e)
                 {
@@ -81,12 +84,13 @@ namespace GameServer
             context.Response.Close();
         }
 
-        JsonNode Route(string method, string path, System.Collections.Specialized.NameValueCollection query, string body, ref int status)
+        JsonNode Route(string method, string path, string body, ref int status)
         {
             switch (method + " " + path)
             {
-                case "GET /1/login":
-                    return Login(query["username"], query["password"], ref status);
+                case "POST /1/login":
+                    JsonObject credentials = Parse(body);
+                    return Login((string)credentials["username"], (string)credentials["password"], ref status);
                 case "POST /1/users":
                     return SignUp(Parse(body), ref status);
                 case "POST /1/installations":
