@@ -18,7 +18,7 @@ public class DailyMenuItem
         DateTime now = DateTime.Now;
 
         // A date after today drops only entry 0, one record per call.
-        if(lastDate.DayOfYear > now.DayOfYear || lastDate.Year > now.Year)
+        if(lastDate.Date > now.Date)
         {
             DailyMenuItem[] records = new DailyMenuItem[dailyRecords.Length - 1];
             for (int i = 0; i < records.Length; i++)

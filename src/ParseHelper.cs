@@ -225,7 +225,7 @@ public class ParseHelper
 
         string score = ( (int)time ).ToString();
 
-        string[] dt = dateTime.ToString().Split(' ')[0].Replace( "/" , "-" ).Split('-');
+        string[] dt = dateTime.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture).Split(' ')[0].Replace( "/" , "-" ).Split('-');
         if( dt[0].Length == 1 )
         {
             dt[0] = "0" + dt[0];

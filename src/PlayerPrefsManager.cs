@@ -254,7 +254,7 @@ public static class PlayerPrefsManager
         string date = PlayerPrefs.GetString("daily_day", string.Empty);
         if (date == string.Empty)
             return false;
-        return System.DateTime.Parse( date ).DayOfYear != System.DateTime.Now.DayOfYear;
+        return System.DateTime.Parse( date ).Date != System.DateTime.Now.Date;
     }
 
     public static bool CorruptionPurged()

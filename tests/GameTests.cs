@@ -245,7 +245,16 @@ public class GameTests
         Play.Fresh();
         Play.Do("tap Canvas/Lists/Daily/Container/Holder/Month(Clone)[0]/Day(Clone)[0]/Play", "wait 1");
         Assert.NotEqual("", PlayerPrefsManager.GetDailyStartTime());
-        Play.Do("wait 3", "tap Canvas/Admin/Finish", "wait 1");
+        System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-GB");
+        try
+        {
+            Play.Do("wait 3", "tap Canvas/Admin/Finish", "wait 1");
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+        }
         string today = System.DateTime.Now.ToString("yyyy-MM-dd");
         Assert.Equal(4, Play.Server.dailyScores[today][PlayerPrefsManager.GetUserID()]);
         Assert.Equal("", PlayerPrefsManager.GetDailyStartTime());

@@ -70,6 +70,10 @@ public class MenuTests
         Assert.Equal("Game", Play.Scene);
         Assert.Equal(Difficulty.DAILY, BoardController.game.difficulty);
         Assert.Equal((System.DateTime.Today - new System.DateTime(2018, 8, 16)).Days, BoardController.levelToOpen);
+
+        DailyMenuItem.dailyRecords = new[] { new DailyMenuItem { date = (System.DateTime.Today.Year - 1) + "-12-31" } };
+        DailyMenuItem.CheckFutureLevel();
+        Assert.Single(DailyMenuItem.dailyRecords);
     }
 
     [Fact]
