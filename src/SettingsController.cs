@@ -153,7 +153,7 @@ public class SettingsController : MonoBehaviour
         var move = new Move(holder.gameObject);
         // Starting from the current position lets an open interrupt a close that is still in
         // progress.
-        move.rect.startPosition = holder.position;
+        move.rect.startPosition = holder.anchoredPosition;
         move.rect.endPosition = openPos;
         move.moveType = MoveType.ANCHORED;
 
@@ -174,7 +174,7 @@ public class SettingsController : MonoBehaviour
         }
         var move = new Move(holder.gameObject);
         move.moveType = MoveType.ANCHORED;
-        move.rect.startPosition = holder.position;
+        move.rect.startPosition = holder.anchoredPosition;
         move.rect.endPosition = closePos;
         move.animTime = 0.3f;
         moveIterator = move.run();

@@ -83,10 +83,16 @@ public class MenuTests
         PlayerPrefsManager.SetLevel(1, Difficulty.EASY);
         Image tab = Host.Find("Canvas/Tabs/Easy").GetComponent<Image>();
         Color dayTab = Host.Find("Canvas/Tabs/Medium").GetComponent<Text>().color;
-        Play.Do("tap Canvas/SettingsButton", "tap Canvas/Settings/Panel/Sound", "tap Canvas/Settings/Panel/Night", "tap Canvas/Settings/Panel/Timer");
+        RectTransform panel = (RectTransform)Host.Find("Canvas/Settings/Panel").transform;
+        Play.Do("tap Canvas/SettingsButton");
+        Assert.Equal(0f, panel.anchoredPosition.x);
+        Assert.InRange(panel.anchoredPosition.y, -800.5f, -700f);
+        Play.Do("tap Canvas/Settings/Panel/Sound", "tap Canvas/Settings/Panel/Night", "tap Canvas/Settings/Panel/Timer");
         Assert.Equal(0f, AudioListener.volume);
         Assert.Equal(0f, tab.color.r);
-        Play.Do("tap Canvas/Settings/Panel/Contact", "tap Canvas/Settings/Panel/Rate", "tap Canvas/Settings/Panel/Close", "wait 0.5");
+        Play.Do("tap Canvas/Settings/Panel/Contact", "tap Canvas/Settings/Panel/Rate", "tap Canvas/Settings/Panel/Close");
+        Assert.Equal(0f, panel.anchoredPosition.x);
+        Play.Do("wait 0.5");
         Assert.Contains("OpenURL: mailto:support@studio.example?subject=Sudoku%20Pro&body=%0A%0A%0A%0A" + PlayerPrefsManager.GetUserName(), Play.Log);
         Assert.Contains("Easy%20Level%201%0AMedium%20Level%20-1%0AHard%20Level%20-1%0AExpert%20Level%20-1", Play.Log);
         Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=APP_PACKAGE_ID", Play.Log);
