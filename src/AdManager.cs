@@ -309,8 +309,9 @@ public class AdManager : MonoBehaviour
             if (rewardDenied != null) rewardDenied();
         }
         videoRewarded = false;
+        isVideoLoaded = false;
         MopupController.instance.loadVideo();
-        if (isVideoLoaded)
+        if (!isVideoLoaded)
         {
             if (SceneManager.GetActiveScene().name == "Game" && UIController.instance != null)
                 UIController.instance.disableWatchButtons();

@@ -39,6 +39,14 @@ public class Scroll : MonoBehaviour {
             AutoLanguage.instance.onTextChanged += handleLanguageChanged;
         }
     }
+    void OnDestroy() {
+        // The touch coroutine stops with its Scroll, so it is started again once no Scroll listens.
+        onDown -= onTouchDown;
+        onUp -= onTouchUp;
+        if (onDown == null) {
+            getTouchDown = null;
+        }
+    }
     void handleLanguageChanged() {
         for (int i = 0; i < container.childCount; i++) {
             container.GetChild(i).GetComponent<ScrollItem>().forceCalculatePosition();

@@ -4,11 +4,19 @@ using UnityEngine.UI;
 public class SnapShotCapture : MonoBehaviour
 {
     public Image img;
+    Sprite shot;
 
     public void getimg()
     {
+        // The previous capture is released before a new one takes its place.
+        if (shot != null)
+        {
+            Destroy(shot.texture);
+            Destroy(shot);
+        }
         Texture2D texture = getScreenshotTexture();
-        img.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.one * .5f);
+        shot = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.one * .5f);
+        img.sprite = shot;
         img.gameObject.SetActive(true);
     }
 

@@ -117,11 +117,12 @@ public class SwipeController : MonoBehaviour
 
             goPos(param);
 
-            // The loop stops after 0.3 s without snapping param to e, so it finishes near the
-            // target rather than exactly on it.
             t += Time.deltaTime;
             yield return null;
         }
+        // The loop stops after 0.3 s near the target, so param is snapped to it.
+        param = e;
+        goPos(param);
 
     }
     public static void SaveLastTab(int index)
