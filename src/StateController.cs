@@ -8,7 +8,7 @@ public class StateController : MonoBehaviour
 {
     public static StateController instance;
     /// <summary>
-    /// Static undo stack of board snapshots, one pushed after every board update; the newest is on
+    /// Static undo stack of board snapshots, one pushed on every board update; the newest is on
     /// top.
     /// </summary>
     static Stack<GameState> states;
@@ -47,7 +47,8 @@ public class StateController : MonoBehaviour
     }
 
     /// <summary>
-    /// Push happens after the change, so the top of the stack is the current board.
+    /// Push happens before the change (callers run stateUpdate first), so the top of the stack is
+    /// the board before the last move.
     /// </summary>
     void handleBoardUpdate()
     {
