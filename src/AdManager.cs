@@ -188,7 +188,7 @@ public class AdManager : MonoBehaviour
         print("banner failed");
     }
 
-    void handleBannerShow(string arg1, float arg2)
+    void handleBannerShow(string unitID, float height)
     {
         print("banner loaded");
         checkBanner();
@@ -282,12 +282,12 @@ public class AdManager : MonoBehaviour
     /// <summary>
     /// Retries the rewarded load after 3 seconds.
     /// </summary>
-    void handleVideoFailed(string arg1, string arg2)
+    void handleVideoFailed(string unitID, string error)
     {
         Moves.instance.executeWithDelay(MopupController.instance.loadVideo, 3f);
     }
 
-    void handleGranted(string arg1, string arg2, float arg3)
+    void handleGranted(string unitID, string label, float amount)
     {
         Debug.Log("reward granted");
         videoRewarded = true;
@@ -318,7 +318,7 @@ public class AdManager : MonoBehaviour
         }
     }
 
-    public void videoLoaded(string arg1)
+    public void videoLoaded(string unitID)
     {
         isVideoLoaded = true;
         Debug.Log("*****VIDEO LOAD*****");

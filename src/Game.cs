@@ -137,31 +137,27 @@ public class Game
     {
         for (int i = 0; i < 9; i++)
         {
-            if (checkColumn(i) || checkRow(i))
+            if (checkRow(i) || checkColumn(i))
                 return true;
         }
         return false;
-    }
-
-    /// <summary>
-    /// Despite its name this scans board[i, row], a column in [row, col] indexing; together with
-    /// checkColumn both directions are covered.
-    /// </summary>
-    bool checkRow(int row)
-    {
-        for (int i = 0; i < 9; i++)
-        {
-            if (board[i, row].hidden)
-                return false;
-        }
-        return true;
     }
 
     bool checkColumn(int column)
     {
         for (int i = 0; i < 9; i++)
         {
-            if (board[column, i].hidden)
+            if (board[i, column].hidden)
+                return false;
+        }
+        return true;
+    }
+
+    bool checkRow(int row)
+    {
+        for (int i = 0; i < 9; i++)
+        {
+            if (board[row, i].hidden)
                 return false;
         }
         return true;

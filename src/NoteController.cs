@@ -28,12 +28,12 @@ public class NoteController : MonoBehaviour
         var holder = popUp.transform.Find("Holder");
         for (int i = 0; i < 9; i++)
         {
-            var instance = (GameObject)Instantiate(numberPrefab);
-            instance.transform.SetParent(holder);
-            instance.transform.localScale = Vector3.one;
-            numbers[i].obj = instance;
-            numbers[i].btn = instance.GetComponent<NumberNoteButton>();
-            numbers[i].text = instance.GetComponent<Text>();
+            var numberObject = Instantiate(numberPrefab);
+            numberObject.transform.SetParent(holder);
+            numberObject.transform.localScale = Vector3.one;
+            numbers[i].obj = numberObject;
+            numbers[i].btn = numberObject.GetComponent<NumberNoteButton>();
+            numbers[i].text = numberObject.GetComponent<Text>();
             numbers[i].btn.setNumber(i + 1);
         }
     }

@@ -10,7 +10,7 @@ public class ScrollItem : MonoBehaviour
     public float gap;
     public Transform holder;
     public float top, size;
-    public int place, indeX;
+    public int place, itemIndex;
     private int multiplier;
     /// <summary>
     /// -999 cannot match a computed row, so the next calculatePosition always refreshes.
@@ -69,7 +69,7 @@ public class ScrollItem : MonoBehaviour
     /// </summary>
     public void calculatePosition(int index)
     {
-        indeX = index;
+        itemIndex = index;
 
         if (transform.position.y <= top)
         {

@@ -245,11 +245,11 @@ public class StateController : MonoBehaviour
         string wholeString = string.Empty;
         // ToArray lists the newest first, so iterating backwards writes oldest first, which load
         // relies on to rebuild the stack order.
-        GameState[] threePointFour = states.ToArray();
-        for (int i = threePointFour.Length - 1; i >= 0; i--)
+        GameState[] savedStates = states.ToArray();
+        for (int i = savedStates.Length - 1; i >= 0; i--)
         {
-            Debug.Log(threePointFour.Length + "    " + i);
-            var state = threePointFour[i];
+            Debug.Log(savedStates.Length + "    " + i);
+            var state = savedStates[i];
             var s = encodeState(state);
             wholeString += s + ":";
         }

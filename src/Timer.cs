@@ -54,13 +54,13 @@ public class Timer : MonoBehaviour
         PlayerPrefsManager.DeleteDailyStartTime();
         var sec = (end - start).TotalSeconds;
         Debug.Log(end + "    " + start + "   " + sec);
-        var sec2 = sec - time;
+        var difference = sec - time;
         var realTime = time;
-        if (sec2 > 10)
+        if (difference > 10)
         {
             realTime = (float)sec;
         }
-        Debug.Log("Time: " + time + "  Real Time: " + realTime + "  difference: " + sec2);
+        Debug.Log("Time: " + time + "  Real Time: " + realTime + "  difference: " + difference);
         ParseHelper.Instance.SendDailyScore(realTime, Game.date);
     }
 
