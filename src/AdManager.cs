@@ -144,7 +144,7 @@ public class AdManager : MonoBehaviour
     /// </summary>
     public void loadBanner()
     {
-        float ratio = (float)Screen.width / (float)Screen.height;
+        float ratio = (float)Screen.width / Screen.height;
 
         if (ratio > 0.61f)
         {

@@ -95,7 +95,7 @@ public class BoardController : MonoBehaviour {
         {
             for (int j = 0; j < 3; j++)
             {
-                GameObject groupObject = Instantiate(groupPrefab) as GameObject;
+                GameObject groupObject = Instantiate(groupPrefab);
                 RectTransform groupRectTransform = groupObject.GetComponent<RectTransform>();
 
                 groupObject.transform.SetParent(boardHolder);
@@ -148,7 +148,7 @@ public class BoardController : MonoBehaviour {
         {
             for (int j = 0; j < 3; j++)
             {
-                GameObject cell = Instantiate(cellPrefab) as GameObject;
+                GameObject cell = Instantiate(cellPrefab);
                 
                 CellScript cellScript = cell.GetComponent<CellScript>();
 

@@ -14,7 +14,7 @@ public class ButtonSpawner : MonoBehaviour {
         // Makes nine buttons in child order, numbered 1 to 9.
         for(int i =0; i < 9; i++)
         {
-         GameObject butt =   Instantiate(buttonTemp) as GameObject;
+         GameObject butt =   Instantiate(buttonTemp);
             butt.transform.SetParent(transform);
             Utilities.reset(butt.transform);
             butt.GetComponent<NumberButton>().setNumber(i + 1);

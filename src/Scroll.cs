@@ -88,7 +88,7 @@ public class Scroll : MonoBehaviour {
         max = min + adapter.list.Count / column * gap - gap * this.count + gap;
     }
     void spawnItem(int index) {
-        GameObject go = Instantiate(itemPrefab) as GameObject;
+        GameObject go = Instantiate(itemPrefab);
         go.name = "item-" + index;
         ScrollItem scroll = go.GetComponent<ScrollItem>();
         scroll.gap = top.transform.position.y - bot.transform.position.y;
@@ -100,10 +100,10 @@ public class Scroll : MonoBehaviour {
         scroll.setAdapter(adapter);
         go.transform.SetParent(container);
         go.transform.reset();
-        go.transform.position = top.position + Vector3.down * (float)index * itemSize.y;
+        go.transform.position = top.position + Vector3.down * index * itemSize.y;
         Image holder = go.transform.Find("Holder").GetComponent<Image>();
 
-        GameObject go1 = Instantiate(scrollItem) as GameObject;
+        GameObject go1 = Instantiate(scrollItem);
         go1.transform.SetParent(go.transform.Find("Holder"));
         go1.transform.reset();
         go1.GetComponent<RectTransform>().sizeDelta = itemSize;

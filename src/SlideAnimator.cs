@@ -37,7 +37,7 @@ public class SlideAnimator : MonoBehaviour {
 
         // Screen pixels are divided by the canvas scale to get local units; 1080 pixels at scale
         // 1.5 gives 720.
-        move.obj.endLocalPosition = transform.localPosition + Vector3.left * (float)Screen.width / scale;
+        move.obj.endLocalPosition = transform.localPosition + Vector3.left * Screen.width / scale;
 
         move.delay = 0f;
         move.animTime = time;
@@ -49,7 +49,7 @@ public class SlideAnimator : MonoBehaviour {
         var move = new Move(gameObject);
         move.moveType = MoveType.LOCAL;
 
-        move.obj.endLocalPosition = transform.localPosition + Vector3.right * (float)Screen.width / scale;
+        move.obj.endLocalPosition = transform.localPosition + Vector3.right * Screen.width / scale;
 
         move.delay = 0f;
         move.animTime = time;
@@ -61,7 +61,7 @@ public class SlideAnimator : MonoBehaviour {
         var move = new Move(gameObject);
         move.moveType = MoveType.LOCAL;
 
-        move.obj.startLocalPosition = transform.localPosition + Vector3.left * (float)Screen.width / scale;
+        move.obj.startLocalPosition = transform.localPosition + Vector3.left * Screen.width / scale;
         move.obj.endLocalPosition = transform.localPosition;
 
         move.delay = 0f;
@@ -69,7 +69,7 @@ public class SlideAnimator : MonoBehaviour {
 
         // The start and end points are taken before this jump off-screen, so the move brings the
         // object back to where it was.
-        transform.localPosition += Vector3.left * (float)Screen.width / scale;
+        transform.localPosition += Vector3.left * Screen.width / scale;
         move.run();
     }
     public void fromRight(float time)
@@ -78,13 +78,13 @@ public class SlideAnimator : MonoBehaviour {
         var move = new Move(gameObject);
         move.moveType = MoveType.LOCAL;
 
-        move.obj.startLocalPosition = transform.localPosition + Vector3.right * (float)Screen.width / scale;
+        move.obj.startLocalPosition = transform.localPosition + Vector3.right * Screen.width / scale;
         move.obj.endLocalPosition = transform.localPosition;
 
         move.delay = 0f;
         move.animTime = time;
 
-        transform.localPosition += Vector3.right * (float)Screen.width / scale;
+        transform.localPosition += Vector3.right * Screen.width / scale;
         move.run();
     }
 
