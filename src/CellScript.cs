@@ -307,7 +307,7 @@ public class CellScript : MonoBehaviour {
             UIController.instance.updateMistakes();
 
             // The third mistake opens game over; the counter is also saved per difficulty.
-            if (BoardController.game.mistakes >= 3)
+            if (BoardController.game.mistakes >= Game.maxMistakes)
             {
                 UIController.instance.openGameOver();
             }
@@ -440,7 +440,7 @@ public class CellScript : MonoBehaviour {
         Debug.Log("BLINK");
         ColorLerp lerp = new ColorLerp(selected);
         lerp.animTime = 0.2f;
-        lerp.end = ColorManager.Color(207, 223, 250);
+        lerp.end = markColor;
         lerp.ease = sinEase;
         lerp.callBack = fadeOut;
         lerp.delay = delay;
@@ -451,7 +451,7 @@ public class CellScript : MonoBehaviour {
     {
         ColorLerp lerp = new ColorLerp(selected);
         lerp.animTime = 0.2f;
-        lerp.end = ColorManager.Color(239, 245, 255);
+        lerp.end = highlightColor;
         lerp.ease = cosEase;
         lerp.run();
     }

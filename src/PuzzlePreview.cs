@@ -216,8 +216,8 @@ public class PuzzlePreview : MonoBehaviour
         Debug.Log("last difficulty   " + difficulty + "   " + index);
         BoardController.levelToOpen = index;
         BoardController.difficulty = difficulty;
-        // This assumes the menu tab index equals the difficulty's enum value minus 2.
-        SwipeController.SaveLastTab((int)difficulty - (2));
+        // Menu tabs are counted from EASY, the first tab.
+        SwipeController.SaveLastTab((int)difficulty - (int)Difficulty.EASY);
 
 
     }
@@ -230,8 +230,8 @@ public class PuzzlePreview : MonoBehaviour
 
     public static int GetLastDifficulty()
     {
-        // Returns 2 when no difficulty has been saved yet.
-        return PlayerPrefs.GetInt("last_difficulty", 2);
+        // Returns EASY when no difficulty has been saved yet.
+        return PlayerPrefs.GetInt("last_difficulty", (int)Difficulty.EASY);
     }
 
 

@@ -151,8 +151,8 @@ public class StateController : MonoBehaviour
 
         BoardController.game.mistakes = PlayerPrefsManager.GetMistakes(BoardController.game.difficulty);
         UIController.instance.updateMistakes();
-        // 3 matches Game.maxMistakes; loading at the cap reopens game over.
-        if (BoardController.game.mistakes >= 3)
+        // Loading at the cap reopens game over.
+        if (BoardController.game.mistakes >= Game.maxMistakes)
         {
             UIController.instance.openGameOver();
         }
