@@ -158,36 +158,36 @@ public class MenuController : MonoBehaviour
 
     void initLists()
     {
-        ArrayList veryEasyGames = new ArrayList();
+        ArrayList easyGames = new ArrayList();
 
         foreach (var game in GameLoader.easy)
         {
-            veryEasyGames.Add(game);
-        }
-        initList(easy, veryEasyGames, Difficulty.EASY);
-
-        ArrayList easyGames = new ArrayList();
-        foreach (var game in GameLoader.normal)
-        {
             easyGames.Add(game);
         }
-        initList(normal, easyGames, Difficulty.NORMAL);
+        initList(easy, easyGames, Difficulty.EASY);
 
-        ArrayList midGames = new ArrayList();
+        ArrayList normalGames = new ArrayList();
+        foreach (var game in GameLoader.normal)
+        {
+            normalGames.Add(game);
+        }
+        initList(normal, normalGames, Difficulty.NORMAL);
+
+        ArrayList hardGames = new ArrayList();
 
         foreach (var game in GameLoader.hard)
         {
-            midGames.Add(game);
-        }
-        initList(hard, midGames, Difficulty.HARD);
-
-        ArrayList hardGames = new ArrayList();
-        foreach (var game in GameLoader.veryHard)
-        {
             hardGames.Add(game);
         }
+        initList(hard, hardGames, Difficulty.HARD);
 
-        initList(extreme, hardGames, Difficulty.VERY_HARD);
+        ArrayList veryHardGames = new ArrayList();
+        foreach (var game in GameLoader.veryHard)
+        {
+            veryHardGames.Add(game);
+        }
+
+        initList(extreme, veryHardGames, Difficulty.VERY_HARD);
     }
 
     void initList(Scroll scroll, ArrayList list, Difficulty difficulty)

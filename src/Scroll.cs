@@ -90,24 +90,24 @@ public class Scroll : MonoBehaviour {
     void spawnItem(int index) {
         GameObject go = Instantiate(itemPrefab);
         go.name = "item-" + index;
-        ScrollItem scroll = go.GetComponent<ScrollItem>();
-        scroll.gap = top.transform.position.y - bot.transform.position.y;
-        scroll.top = top.transform.position.y;
-        scroll.top = bot.transform.position.y;
-        scroll.gap = itemSize.y * this.count;
-        scroll.place = index;
-        scroll.count = this.count;
-        scroll.setAdapter(adapter);
+        ScrollItem item = go.GetComponent<ScrollItem>();
+        item.gap = top.transform.position.y - bot.transform.position.y;
+        item.top = top.transform.position.y;
+        item.top = bot.transform.position.y;
+        item.gap = itemSize.y * this.count;
+        item.place = index;
+        item.count = this.count;
+        item.setAdapter(adapter);
         go.transform.SetParent(container);
         go.transform.reset();
         go.transform.position = top.position + Vector3.down * index * itemSize.y;
         Image holder = go.transform.Find("Holder").GetComponent<Image>();
 
-        GameObject go1 = Instantiate(scrollItem);
-        go1.transform.SetParent(go.transform.Find("Holder"));
-        go1.transform.reset();
-        go1.GetComponent<RectTransform>().sizeDelta = itemSize;
-        go1.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
+        GameObject content = Instantiate(scrollItem);
+        content.transform.SetParent(go.transform.Find("Holder"));
+        content.transform.reset();
+        content.GetComponent<RectTransform>().sizeDelta = itemSize;
+        content.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
         holder.color = ColorManager.RandomColor();
     }
     public void calculateOffset() {

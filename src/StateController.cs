@@ -80,16 +80,16 @@ public class StateController : MonoBehaviour
             Debug.Log("no states");
             return;
         }
-        CellState[,] tmp = gameState.cells;
-        int rLength = tmp.GetLength(0);
-        int cLength = tmp.GetLength(1);
+        CellState[,] cells = gameState.cells;
+        int rLength = cells.GetLength(0);
+        int cLength = cells.GetLength(1);
         for (int i = 0; i < rLength; i++)
         {
             for (int j = 0; j < cLength; j++)
             {
                 string s = string.Empty;
-                CellState g = tmp[i, j];
-                foreach (bool b in g.notes)
+                CellState cell = cells[i, j];
+                foreach (bool b in cell.notes)
                 {
                     if (b)
                         s += "1";
