@@ -98,7 +98,7 @@ namespace GameServer
                 case "POST /1/classes/gameResult":
                     return Store(gameResults, Parse(body), ref status);
                 case "POST /1/functions/getServerTime":
-                    return new JsonObject { ["result"] = new JsonObject { ["__type"] = "Date", ["iso"] = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ss.fffZ", CultureInfo.InvariantCulture) } };
+                    return new JsonObject { ["result"] = new JsonObject { ["__type"] = "Date", ["iso"] = Now() } };
                 case "POST /1/functions/setDailyScore":
                     return SetDailyScore(Parse(body));
                 case "POST /1/functions/getDailyScores":
