@@ -23,28 +23,25 @@ public class LanguageSelector : MonoBehaviour
     {
         get
         {
-            string current = PlayerPrefsManager.GetLanguage();
-            foreach (Language language in languages)
-            {
-                if (language.name == current)
-                {
-                    return language;
-                }
-            }
-            return languages[0];
+            return find(PlayerPrefsManager.GetLanguage()) ?? languages[0];
         }
     }
 
     public static bool Contains(string name)
     {
+        return find(name) != null;
+    }
+
+    static Language find(string name)
+    {
         foreach (Language language in languages)
         {
             if (language.name == name)
             {
-                return true;
+                return language;
             }
         }
-        return false;
+        return null;
     }
 
     public static string GetDisplayLanguage()
